@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using belmerel.objects;
+
+namespace belmerel.app
+{
+    class LoggerManager
+    {
+        readonly IBelmerel _loggable;
+        private readonly LinkedList<IBelmerelLogger> _onExitLoggers = new LinkedList<IBelmerelLogger>();
+
+        private readonly LinkedList<IBelmerelLogger> _onStartWritingLoggers = new LinkedList<IBelmerelLogger>();
+
+        private readonly LinkedList<IBelmerelLogger> _onStartupLoggers = new LinkedList<IBelmerelLogger>();
+
+        private readonly LinkedList<IBelmerelLogger> _onStopWritingLoggers = new LinkedList<IBelmerelLogger>();
+        private readonly LinkedList<IBelmerelPeriodicLogger> _onTickLoggers = new LinkedList<IBelmerelPeriodicLogger>();
+
+        private readonly Dictionary<IBelmerelPeriodicLogger, TimeSpan> _periodicLoggerTimers =
+            new Dictionary<IBelmerelPeriodicLogger, TimeSpan>();
+
+        internal LoggerManager(IBelmerel loggable)
+        {
+            _loggable = loggable;
+        }
+
+        internal void UnloadLoggers()
+        {
+            foreach (var logger in _onStartupLoggers)
+            {
+                logger.Dispose();
+            }
+            foreach (var logger in _onStopWritingLoggers)
+            {
+                logger.Dispose();
+            }
+            foreach (var logger in _onExitLoggers)
+            {
+                logger.Dispose();
+            }
+            foreach (var logger in _onStartWritingLoggers)
+            {
+                logger.Dispose();
+            }
+        }
+        internal void AddLogger(IBelmerelLogger l)
+        {
+            if (!l.CapableToRun()) return;
+            if (l.LoggerLaunchEvent() == LoggerLaunchEvent.Startup)
+            {
+                _onStartupLoggers.AddLast(l);
+            }
+            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.Exit)
+            {
+                _onExitLoggers.AddLast(l);
+            }
+            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.StartupAndExit)
+            {
+                _onStartupLoggers.AddLast(l);
+                _onExitLoggers.AddLast(l);
+            }
+            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.StartStop)
+            {
+                _onStartWritingLoggers.AddLast(l);
+            }
+            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.StopStop)
+            {
+                _onStopWritingLoggers.AddLast(l);
+            }
+            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.StopStopStartStart)
+            {
+                _onStartWritingLoggers.AddLast(l);
+                _onStopWritingLoggers.AddLast(l);
+            }
+            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.Periodic)
+            {
+                if (l is IBelmerelPeriodicLogger)
+                {
+                    _periodicLoggerTimers.Add(l as IBelmerelPeriodicLogger, new TimeSpan());
+                    _onTickLoggers.AddLast(l as IBelmerelPeriodicLogger);
+                }
+            }
+            else
+            {
+                throw new BelmerelExtensionNoPermission();
+            }
+        }
+
+        internal void StartLogging(LoggerLaunchEvent situation)
+        {
+            switch (situation)
+            {
+                case LoggerLaunchEvent.Startup:
+                    foreach (var logger in _onStartupLoggers)
+                    {
+                        logger.Log(_loggable, LoggerLaunchEvent.Startup);
+                    }
+                    break;
+                case LoggerLaunchEvent.Exit:
+                    foreach (var logger in _onExitLoggers)
+                    {
+                        logger.Log(_loggable, LoggerLaunchEvent.Exit);
+                    }
+                    break;
+                case LoggerLaunchEvent.StartStop:
+                    foreach (var logger in _onStartWritingLoggers)
+                    {
+                        logger.Log(_loggable, LoggerLaunchEvent.StartStop);
+                    }
+                    break;
+                case LoggerLaunchEvent.StopStop:
+                    foreach (var logger in _onStopWritingLoggers)
+                    {
+                        logger.Log(_loggable, LoggerLaunchEvent.StopStop);
+                    }
+                    break;
+                case LoggerLaunchEvent.Periodic:
+                    break;
+            }
+        }
+        internal void forceStartPeriodicLoggersOnce()
+        {
+            foreach (var logger in _onTickLoggers)
+            {
+                _periodicLoggerTimers[logger] = new TimeSpan();
+                logger.Log(_loggable, LoggerLaunchEvent.Periodic);
+            }
+        }
+        internal void Ticks()
+        {
+            foreach (var logger in _onTickLoggers)
+            {
+                _periodicLoggerTimers[logger] = _periodicLoggerTimers[logger].Add(new TimeSpan(0, 0, 1));
+                var tm = logger as IBelmerelPeriodicLogger;
+                if (tm != null && _periodicLoggerTimers[logger].CompareTo(tm.Interval()) >= 0)
+                {
+                    _periodicLoggerTimers[logger] = new TimeSpan();
+                    logger.Log(_loggable, LoggerLaunchEvent.Periodic);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace belmerel.app
+{
+    class PluginLoader
+    {
+    }
+}

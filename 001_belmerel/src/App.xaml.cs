@@ -35,6 +35,9 @@ namespace belmerel
                 // own.
                 Environment.Exit(0);
             }
+            // The first copy serves the agent that a later copy calls.
+            ChannelServices.RegisterChannel(new IpcServerChannel("belmerelSingleInstanceChannel"), true);
+            RemotingConfiguration.RegisterWellKnownServiceType(typeof(SIRemoteAgent), "BelmerelSIAgent", WellKnownObjectMode.SingleCall);
             base.OnStartup(e);
         }
 

@@ -18,7 +18,7 @@ namespace belmerelMasterFormat
 
         public ExtensionType ExtensionType()
         {
-            return belmerel.ExtensionType.AServiceExtension;
+            return belmerel.ExtensionType.Extender;
         }
 
         public string ExtensionCertCode()
@@ -28,7 +28,7 @@ namespace belmerelMasterFormat
 
         public ExtenderLaunchEvent ExtenderLaunchEvent()
         {
-            return belmerel.ExtenderLaunchEvent.HotKeyControlled;
+            return belmerel.ExtenderLaunchEvent.OnPublishing;
         }
 
         public void DoWork(IBelmerel belmerel, ExtenderLaunchSituation e)
@@ -62,7 +62,16 @@ namespace belmerelMasterFormat
 
         public bool CapableToRun()
         {
-            throw new NotSupportedException();
+            try
+            {
+                Microsoft.Office.Interop.OneNote.Application oneNoteApp = new Microsoft.Office.Interop.OneNote.Application();
+
+                return true;
+            }
+            catch (System.Runtime.InteropServices.COMException)
+            {
+                return false;
+            }
         }
     }
 }

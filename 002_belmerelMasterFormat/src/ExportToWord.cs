@@ -20,7 +20,7 @@ namespace belmerelMasterFormat
 
         public ExtensionType ExtensionType()
         {
-            return belmerel.ExtensionType.AServiceExtension;
+            return belmerel.ExtensionType.Extender;
         }
 
         public string ExtensionCertCode()
@@ -46,7 +46,7 @@ namespace belmerelMasterFormat
 
         public ExtenderLaunchEvent ExtenderLaunchEvent()
         {
-            return belmerel.ExtenderLaunchEvent.HotKeyControlled;
+            return belmerel.ExtenderLaunchEvent.OnPublishing;
         }
 
         public void DoWork(IBelmerel belmerel, ExtenderLaunchSituation e)

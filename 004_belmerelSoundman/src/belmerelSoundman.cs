@@ -41,7 +41,7 @@ namespace belmerelSoundman
 
         public ExtensionType ExtensionType()
         {
-            return belmerel.ExtensionType.NotifierInfo;
+            return belmerel.ExtensionType.Logger;
         }
 
         public string ExtensionCertCode()
@@ -66,7 +66,7 @@ namespace belmerelSoundman
 
         public LoggerLaunchEvent LoggerLaunchEvent()
         {
-            return belmerel.LoggerLaunchEvent.GiveLog;
+            return belmerel.LoggerLaunchEvent.OnStartAndStopWriting;
         }
 
         float defaultMasterVolume = 1;
@@ -80,7 +80,7 @@ namespace belmerelSoundman
             if (device.FriendlyName.Equals("耳机"))
                 return;
 
-            if (currentEvent == global::belmerel.LoggerLaunchEvent.GetLog)
+            if (currentEvent == global::belmerel.LoggerLaunchEvent.OnStartWriting)
             {
                 isSteppingDown = Task.Factory.StartNew(() =>
                 {

@@ -22,7 +22,7 @@ namespace belmerelWeatherman
 
         public LoggerLaunchEvent LoggerLaunchEvent()
         {
-            return belmerel.LoggerLaunchEvent.BatteryChange;
+            return belmerel.LoggerLaunchEvent.Periodic;
         }
 
         public void Log(IBelmerel belmerel, belmerel.LoggerLaunchEvent currentEvent)
@@ -108,7 +108,7 @@ namespace belmerelWeatherman
 
         public ExtensionType ExtensionType()
         {
-            return belmerel.ExtensionType.Authencitation;
+            return belmerel.ExtensionType.Logger;
         }
 
         public string ExtensionCertCode()

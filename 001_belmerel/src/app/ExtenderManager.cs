@@ -18,28 +18,28 @@ namespace belmerel.app
         {
             switch (e)
             {
-                case ExtenderLaunchSituation.DoTerminate:
+                case ExtenderLaunchSituation.BeforeExport:
                     foreach (var extender in _onPublishingExtender)
                     {
-                        extender.DoWork(_belmerel,ExtenderLaunchSituation.DoTerminate);
+                        extender.DoWork(_belmerel,ExtenderLaunchSituation.BeforeExport);
                     }
                     break;
-                case ExtenderLaunchSituation.DoPublish:
+                case ExtenderLaunchSituation.OnExport:
                     foreach (var extender in _onPublishingExtender)
                     {
-                        extender.DoWork(_belmerel, ExtenderLaunchSituation.DoPublish);
+                        extender.DoWork(_belmerel, ExtenderLaunchSituation.OnExport);
                     }
                     break;
-                case ExtenderLaunchSituation.DoRepair:
+                case ExtenderLaunchSituation.OnTrashUnfinished:
                     foreach (var extender in _onTrashingExtender)
                     {
-                        extender.DoWork(_belmerel, ExtenderLaunchSituation.DoRepair);
+                        extender.DoWork(_belmerel, ExtenderLaunchSituation.OnTrashUnfinished);
                     }
                     break;
-                case ExtenderLaunchSituation.DoStop:
+                case ExtenderLaunchSituation.OnTrashExported:
                     foreach (var extender in _onTrashingExtender)
                     {
-                        extender.DoWork(_belmerel, ExtenderLaunchSituation.DoStop);
+                        extender.DoWork(_belmerel, ExtenderLaunchSituation.OnTrashExported);
                     }
                     break;
             }
@@ -48,7 +48,7 @@ namespace belmerel.app
         internal void AddExtender(IBelmerelExtender e)
         {
             if (!e.CapableToRun()) return;
-            if (e.ExtenderLaunchEvent() == objects.ExtenderLaunchEvent.OnPublishing)
+            if (e.ExtenderLaunchEvent() == belmerel.ExtenderLaunchEvent.OnPublishing)
             {
                 _onPublishingExtender.AddLast(e);
             }

@@ -46,28 +46,28 @@ namespace belmerel.app
         internal void AddLogger(IBelmerelLogger l)
         {
             if (!l.CapableToRun()) return;
-            if (l.LoggerLaunchEvent() == LoggerLaunchEvent.Startup)
+            if (l.LoggerLaunchEvent() == LoggerLaunchEvent.OnStartup)
             {
                 _onStartupLoggers.AddLast(l);
             }
-            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.Exit)
+            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.OnExit)
             {
                 _onExitLoggers.AddLast(l);
             }
-            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.StartupAndExit)
+            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.OnStartupAndExit)
             {
                 _onStartupLoggers.AddLast(l);
                 _onExitLoggers.AddLast(l);
             }
-            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.StartStop)
+            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.OnStartWriting)
             {
                 _onStartWritingLoggers.AddLast(l);
             }
-            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.StopStop)
+            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.OnStopWriting)
             {
                 _onStopWritingLoggers.AddLast(l);
             }
-            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.StopStopStartStart)
+            else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.OnStartAndStopWriting)
             {
                 _onStartWritingLoggers.AddLast(l);
                 _onStopWritingLoggers.AddLast(l);
@@ -90,28 +90,28 @@ namespace belmerel.app
         {
             switch (situation)
             {
-                case LoggerLaunchEvent.Startup:
+                case LoggerLaunchEvent.OnStartup:
                     foreach (var logger in _onStartupLoggers)
                     {
-                        logger.Log(_loggable, LoggerLaunchEvent.Startup);
+                        logger.Log(_loggable, LoggerLaunchEvent.OnStartup);
                     }
                     break;
-                case LoggerLaunchEvent.Exit:
+                case LoggerLaunchEvent.OnExit:
                     foreach (var logger in _onExitLoggers)
                     {
-                        logger.Log(_loggable, LoggerLaunchEvent.Exit);
+                        logger.Log(_loggable, LoggerLaunchEvent.OnExit);
                     }
                     break;
-                case LoggerLaunchEvent.StartStop:
+                case LoggerLaunchEvent.OnStartWriting:
                     foreach (var logger in _onStartWritingLoggers)
                     {
-                        logger.Log(_loggable, LoggerLaunchEvent.StartStop);
+                        logger.Log(_loggable, LoggerLaunchEvent.OnStartWriting);
                     }
                     break;
-                case LoggerLaunchEvent.StopStop:
+                case LoggerLaunchEvent.OnStopWriting:
                     foreach (var logger in _onStopWritingLoggers)
                     {
-                        logger.Log(_loggable, LoggerLaunchEvent.StopStop);
+                        logger.Log(_loggable, LoggerLaunchEvent.OnStopWriting);
                     }
                     break;
                 case LoggerLaunchEvent.Periodic:

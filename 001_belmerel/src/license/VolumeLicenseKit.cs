@@ -6,12 +6,12 @@ namespace belmerel.license
     {
         #region IBelmerelPeriodicLogger Members
 
-        public objects.LoggerLaunchEvent LoggerLaunchEvent()
+        public belmerel.LoggerLaunchEvent LoggerLaunchEvent()
         {
-            return objects.LoggerLaunchEvent.Periodic;
+            return belmerel.LoggerLaunchEvent.Periodic;
         }
 
-        public void Log(IBelmerel belmerel, objects.LoggerLaunchEvent currentEvent)
+        public void Log(IBelmerel belmerel, belmerel.LoggerLaunchEvent currentEvent)
         {
             throw new System.NotSupportedException();
         }
@@ -26,9 +26,9 @@ namespace belmerel.license
             return "Do Not Steal Software";
         }
 
-        public objects.ExtensionType ExtensionType()
+        public belmerel.ExtensionType ExtensionType()
         {
-            return objects.ExtensionType.Logger;
+            return belmerel.ExtensionType.Logger;
         }
 
         public string ExtensionCertCode()

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Compression;
 using System.Runtime.Serialization.Formatters.Binary;
 using belmerel.io;
@@ -24,7 +25,7 @@ namespace belmerel.extensions.extenders
 
         public ExtensionType ExtensionType()
         {
-            return objects.ExtensionType.Extender;
+            return belmerel.ExtensionType.Extender;
         }
 
         public string ExtensionCertCode()
@@ -39,12 +40,20 @@ namespace belmerel.extensions.extenders
 
         public ExtenderLaunchEvent ExtenderLaunchEvent()
         {
-            return objects.ExtenderLaunchEvent.OnTrashing;
+            return belmerel.ExtenderLaunchEvent.OnTrashing;
         }
 
         public void DoWork(IBelmerel belmerel, ExtenderLaunchSituation e)
         {
-            throw new NotSupportedException();
+            var work = new Masterpiece();
+            work.SetMasterpiece(belmerel.GetDocument(this));
+            var folder = AppDomain.CurrentDomain.BaseDirectory + "archive";
+            Directory.CreateDirectory(folder);
+            var file = Path.Combine(folder, DateTime.Now.ToString("yyyyMMdd-HHmmss-fff") + ".mp.gz");
+            using (var stream = new GZipStream(new FileStream(file, FileMode.CreateNew), CompressionMode.Compress))
+            {
+                new BinaryFormatter().Serialize(stream, work);
+            }
         }
 
         public bool hasSettingDialog()

@@ -20,7 +20,7 @@ namespace belmerel.extensions.extenders
 
         public ExtensionType ExtensionType()
         {
-            return belmerel.ExtensionType.Extenders;
+            return belmerel.ExtensionType.Extender;
         }
 
         public string ExtensionCertCode()
@@ -35,7 +35,7 @@ namespace belmerel.extensions.extenders
 
         public ExtenderLaunchEvent ExtenderLaunchEvent()
         {
-            return belmerel.ExtenderLaunchEvent.ON_START;
+            return belmerel.ExtenderLaunchEvent.OnPublishing;
         }
 
         public void DoWork(IBelmerel belmerel, ExtenderLaunchSituation e)

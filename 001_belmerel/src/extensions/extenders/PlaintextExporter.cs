@@ -18,9 +18,9 @@ namespace belmerel.extensions.extenders
             return "将作品以纯文本格式导出";
         }
 
-        public objects.ExtensionType ExtensionType()
+        public belmerel.ExtensionType ExtensionType()
         {
-            return objects.ExtensionType.Extender;
+            return belmerel.ExtensionType.Extender;
         }
 
         public string ExtensionCertCode()
@@ -33,12 +33,12 @@ namespace belmerel.extensions.extenders
             return true;
         }
 
-        public objects.ExtenderLaunchEvent ExtenderLaunchEvent()
+        public belmerel.ExtenderLaunchEvent ExtenderLaunchEvent()
         {
-            return objects.ExtenderLaunchEvent.OnPublishing;
+            return belmerel.ExtenderLaunchEvent.OnPublishing;
         }
 
-        public void DoWork(IBelmerel belmerel, objects.ExtenderLaunchSituation e)
+        public void DoWork(IBelmerel belmerel, belmerel.ExtenderLaunchSituation e)
         {
             var s = belmerel.GetDocument(this);
             var needup = " \r,。，";

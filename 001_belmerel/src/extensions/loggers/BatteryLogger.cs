@@ -22,12 +22,12 @@ namespace belmerel.extensions.loggers
 		#endregion
 		#region IBelmerelLogger Members
 
-		public objects.LoggerLaunchEvent LoggerLaunchEvent()
+		public belmerel.LoggerLaunchEvent LoggerLaunchEvent()
 		{
-			return objects.LoggerLaunchEvent.Periodic;
+			return belmerel.LoggerLaunchEvent.Periodic;
 		}
 
-		public void Log(IBelmerel belmerel, objects.LoggerLaunchEvent currentEvent)
+		public void Log(IBelmerel belmerel, belmerel.LoggerLaunchEvent currentEvent)
 		{
 			Task.Factory.StartNew((() =>
 				                       {
@@ -57,9 +57,9 @@ namespace belmerel.extensions.loggers
 			return "检测电池电量";
 		}
 
-		public objects.ExtensionType ExtensionType()
+		public belmerel.ExtensionType ExtensionType()
 		{
-			return objects.ExtensionType.Logger;
+			return belmerel.ExtensionType.Logger;
 		}
 
 		public string ExtensionCertCode()

@@ -25,7 +25,7 @@ namespace belmerel.extensions.loggers
         {
             Task.Factory.StartNew(() =>
             {
-                if (currentEvent == objects.LoggerLaunchEvent.Startup)
+                if (currentEvent == global::belmerel.LoggerLaunchEvent.OnStartup)
                 {
                     var value = (int?) belmerel.ReadProperty(this, PropertyField);
                     if ((bool?) belmerel.ReadProperty(this, PropertyField3) != true)
@@ -47,7 +47,7 @@ namespace belmerel.extensions.loggers
                     }
                     belmerel.WriteProperty(this, PropertyField, value == null ? 1 : value + 1);
                 }
-                else if (currentEvent == objects.LoggerLaunchEvent.Exit)
+                else if (currentEvent == global::belmerel.LoggerLaunchEvent.OnExit)
                 {
                     var value = (int?) belmerel.ReadProperty(this, PropertyField2);
                     belmerel.WriteProperty(this, PropertyField2, value == null ? 1 : value + 1);
@@ -57,7 +57,7 @@ namespace belmerel.extensions.loggers
 
         public LoggerLaunchEvent LoggerLaunchEvent()
         {
-            return objects.LoggerLaunchEvent.StartupAndExit;
+            return belmerel.LoggerLaunchEvent.OnStartupAndExit;
         }
 
         #endregion
@@ -76,7 +76,7 @@ namespace belmerel.extensions.loggers
 
         public ExtensionType ExtensionType()
         {
-            return objects.ExtensionType.Logger;
+            return belmerel.ExtensionType.Logger;
         }
 
         public string ExtensionCertCode()

@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading.Tasks;
 using belmerel.app;
 using belmerel.extensions.extenders;
 using belmerel.extensions.loggers;
@@ -50,8 +51,11 @@ namespace belmerel.tests
             Host.Until(() => Volume().MasterVolumeLevelScalar < start * 0.4f + 0.02f);
             Assert.True(Volume().MasterVolumeLevelScalar >= start * 0.4f - 0.001f);
 
+            // Writing starts again before the fade-up has begun: the volume still comes back.
             manager.StartLogging(LoggerLaunchEvent.OnStopWriting);
-            manager.UnloadLoggers();
+            manager.StartLogging(LoggerLaunchEvent.OnStartWriting);
+            manager.StartLogging(LoggerLaunchEvent.OnStopWriting);
+            Assert.True(Task.Run(() => manager.UnloadLoggers()).Wait(TimeSpan.FromSeconds(30)));
             Assert.True(Volume().MasterVolumeLevelScalar > start - 0.02f);
         }
 

@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using belmerel.app;
 using belmerel.objects;
 using Xunit;
@@ -26,6 +29,19 @@ namespace belmerel.tests
             Assert.Equal(120.5, loaded.getVerticalScrollbarPosition());
             Assert.Equal(2, loaded.GetTotalWritingTime().TotalSeconds);
             Assert.Equal(0, loaded.GetSingleWritingTime().TotalSeconds);
+        }
+
+        [Fact]
+        public void DamagedWorkFileIsNotOverwrittenByTheNextSave()
+        {
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            File.WriteAllText(folder + "belmerel.mp", "我的稿子");
+
+            Masterpiece.SaveMasterpiece(Masterpiece.LoadMasterpiece());
+
+            var kept = Directory.GetFiles(folder, "belmerel.mp*").Where(f => File.ReadAllText(f) == "我的稿子").ToList();
+            Assert.Single(kept);
+            File.Delete(kept[0]);
         }
 
         [Fact]

@@ -82,12 +82,13 @@ namespace belmerelSoundman
 
             if (currentEvent == global::belmerel.LoggerLaunchEvent.OnStartWriting)
             {
+                // Waits for the fade-up started before this one to finish so that the two loops
+                // never write the volume at the same time.
+                var steppingUp = isSteppingUp;
                 isSteppingDown = Task.Factory.StartNew(() =>
                 {
-                    // Waits for any running fade-up to finish so that the two loops never write
-                    // the volume at the same time.
-                    if (isSteppingUp != null && !isSteppingUp.IsCompleted)
-                        isSteppingUp.Wait();
+                    if (steppingUp != null && !steppingUp.IsCompleted)
+                        steppingUp.Wait();
 
                     Thread.Sleep(sleepDelay);
                     // Steps 0.01 every 50 ms. From a start of 1.0 the floor is 0.4, so about 60
@@ -105,10 +106,11 @@ namespace belmerelSoundman
             }
             else
             {
+                var steppingDown = isSteppingDown;
                 isSteppingUp = Task.Factory.StartNew(() =>
                 {
-                    if (isSteppingDown != null && !isSteppingDown.IsCompleted)
-                        isSteppingDown.Wait();
+                    if (steppingDown != null && !steppingDown.IsCompleted)
+                        steppingDown.Wait();
 
                     Thread.Sleep(600);
                     // Climbs back to the level captured in CapableToRun, not to the level before

@@ -61,6 +61,10 @@ namespace belmerelWeatherman
 
                         return;
                     }
+                    finally
+                    {
+                        wClient.Dispose();
+                    }
                 }
 
                 XmlDocument doc = new XmlDocument();

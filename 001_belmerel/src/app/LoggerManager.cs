@@ -42,6 +42,10 @@ namespace belmerel.app
             {
                 logger.Dispose();
             }
+            foreach (var logger in _onTickLoggers)
+            {
+                logger.Dispose();
+            }
         }
         internal void AddLogger(IBelmerelLogger l)
         {

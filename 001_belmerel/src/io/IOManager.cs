@@ -7,18 +7,18 @@ namespace belmerel.io
     class IOManager<T> {
         public static T loadSerialization(string filename) {
             IFormatter formatter = new BinaryFormatter();
-            Stream stream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            var p = (T)formatter.Deserialize(stream);
-            stream.Close();
-            stream.Dispose();
-            return p;
+            using (Stream stream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                return (T)formatter.Deserialize(stream);
+            }
         }
 
         public static void saveSerialization(T mp, string filename) {
             IFormatter formatter = new BinaryFormatter();
-            Stream stream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-            formatter.Serialize(stream, mp);
-            stream.Close();
+            using (Stream stream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+            {
+                formatter.Serialize(stream, mp);
+            }
         }
     }
 }

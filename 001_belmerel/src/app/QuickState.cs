@@ -102,16 +102,13 @@ namespace belmerel.app
         #region 快速保存与还原
         internal static QuickState loadQuickState()
         {
-            var filename = AppDomain.CurrentDomain.BaseDirectory + DefaultFilename;
             try
             {
-                var p = IOManager<QuickState>.loadSerialization(filename);
+                var p = IOManager<QuickState>.loadSerialization(AppDomain.CurrentDomain.BaseDirectory + DefaultFilename);
                 return p;
             }
             catch (Exception)
             {
-                // Settings and trashed works that cannot be read are kept aside, so that the next save does not overwrite them.
-                if (System.IO.File.Exists(filename)) System.IO.File.Copy(filename, filename + DateTime.Now.ToString(".yyyyMMdd-HHmmss-fff") + ".bak");
                 return new QuickState();
             }
         }

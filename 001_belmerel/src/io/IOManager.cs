@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -9,7 +10,16 @@ namespace belmerel.io
             IFormatter formatter = new BinaryFormatter();
             using (Stream stream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
-                return (T)formatter.Deserialize(stream);
+                try
+                {
+                    return (T)formatter.Deserialize(stream);
+                }
+                catch
+                {
+                    // A file that cannot be read is kept aside, so that the caller's next save does not overwrite it.
+                    File.Copy(filename, filename + DateTime.Now.ToString(".yyyyMMdd-HHmmss-fff") + ".bak");
+                    throw;
+                }
             }
         }
 

@@ -9,14 +9,14 @@ namespace belmerel.app
         private readonly LinkedList<IBelmerelExtender> _onPublishingExtender = new LinkedList<IBelmerelExtender>();
         private readonly LinkedList<IBelmerelExtender> _onTrashingExtender = new LinkedList<IBelmerelExtender>();
 
-        internal ExtenderManager(IBelmerel e)
+        internal ExtenderManager(IBelmerel belmerel)
         {
-            _belmerel = e;
+            _belmerel = belmerel;
         }
 
-        internal void DoWork(ExtenderLaunchSituation e)
+        internal void DoWork(ExtenderLaunchSituation situation)
         {
-            switch (e)
+            switch (situation)
             {
                 case ExtenderLaunchSituation.BeforeExport:
                     foreach (var extender in _onPublishingExtender)
@@ -45,16 +45,16 @@ namespace belmerel.app
             }
         }
 
-        internal void AddExtender(IBelmerelExtender e)
+        internal void AddExtender(IBelmerelExtender extender)
         {
-            if (!e.CapableToRun()) return;
-            if (e.ExtenderLaunchEvent() == belmerel.ExtenderLaunchEvent.OnPublishing)
+            if (!extender.CapableToRun()) return;
+            if (extender.ExtenderLaunchEvent() == belmerel.ExtenderLaunchEvent.OnPublishing)
             {
-                _onPublishingExtender.AddLast(e);
+                _onPublishingExtender.AddLast(extender);
             }
             else
             {
-                _onTrashingExtender.AddLast(e);
+                _onTrashingExtender.AddLast(extender);
             }
         }
 

@@ -78,10 +78,10 @@ namespace belmerel.app
             }
             else if (l.LoggerLaunchEvent() == LoggerLaunchEvent.Periodic)
             {
-                if (l is IBelmerelPeriodicLogger)
+                if (l is IBelmerelPeriodicLogger periodicLogger)
                 {
-                    _periodicLoggerTimers.Add(l as IBelmerelPeriodicLogger, new TimeSpan());
-                    _onTickLoggers.AddLast(l as IBelmerelPeriodicLogger);
+                    _periodicLoggerTimers.Add(periodicLogger, new TimeSpan());
+                    _onTickLoggers.AddLast(periodicLogger);
                 }
             }
             else
@@ -135,8 +135,7 @@ namespace belmerel.app
             foreach (var logger in _onTickLoggers)
             {
                 _periodicLoggerTimers[logger] = _periodicLoggerTimers[logger].Add(new TimeSpan(0, 0, 1));
-                var tm = logger as IBelmerelPeriodicLogger;
-                if (tm != null && _periodicLoggerTimers[logger].CompareTo(tm.Interval()) >= 0)
+                if (_periodicLoggerTimers[logger].CompareTo(logger.Interval()) >= 0)
                 {
                     _periodicLoggerTimers[logger] = new TimeSpan();
                     logger.Log(_loggable, LoggerLaunchEvent.Periodic);

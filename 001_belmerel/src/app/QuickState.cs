@@ -104,8 +104,7 @@ namespace belmerel.app
         {
             try
             {
-                var p = IOManager<QuickState>.loadSerialization(AppDomain.CurrentDomain.BaseDirectory + DefaultFilename);
-                return p;
+                return IOManager<QuickState>.loadSerialization(AppDomain.CurrentDomain.BaseDirectory + DefaultFilename);
             }
             catch (Exception)
             {
@@ -113,9 +112,9 @@ namespace belmerel.app
             }
         }
 
-        internal static void saveQuickState(QuickState mp)
+        internal static void saveQuickState(QuickState state)
         {
-            IOManager<QuickState>.saveSerialization(mp, AppDomain.CurrentDomain.BaseDirectory + DefaultFilename);
+            IOManager<QuickState>.saveSerialization(state, AppDomain.CurrentDomain.BaseDirectory + DefaultFilename);
         }
         #endregion
     }

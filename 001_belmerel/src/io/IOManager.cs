@@ -23,11 +23,11 @@ namespace belmerel.io
             }
         }
 
-        public static void saveSerialization(T mp, string filename) {
+        public static void saveSerialization(T value, string filename) {
             IFormatter formatter = new BinaryFormatter();
             using (Stream stream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
             {
-                formatter.Serialize(stream, mp);
+                formatter.Serialize(stream, value);
             }
         }
     }

@@ -41,10 +41,10 @@ namespace belmerel.extensions.extenders
         public void DoWork(IBelmerel belmerel, belmerel.ExtenderLaunchSituation e)
         {
             var s = belmerel.GetDocument(this);
-            var needup = " \r,。，";
-            var idxdo = s.IndexOfAny(needup.ToCharArray());
-            idxdo = idxdo == -1 ? (10 > s.Length ? s.Length : 10) : idxdo;
-            var header = s.Substring(0, idxdo);
+            var headerEnds = " \r,。，";
+            var headerLength = s.IndexOfAny(headerEnds.ToCharArray());
+            headerLength = headerLength == -1 ? (10 > s.Length ? s.Length : 10) : headerLength;
+            var header = s.Substring(0, headerLength);
             var sf = new SaveFileDialog
                          {
                              AddExtension = true, 

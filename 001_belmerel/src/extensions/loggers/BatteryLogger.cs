@@ -29,11 +29,11 @@ namespace belmerel.extensions.loggers
 
 		public void Log(IBelmerel belmerel, belmerel.LoggerLaunchEvent currentEvent)
 		{
-			Task.Factory.StartNew((() =>
+			Task.Factory.StartNew(() =>
 				                       {
-				                       	var levels = System.Windows.Forms.SystemInformation.PowerStatus.PowerLineStatus;
+				                       	var powerLineStatus = System.Windows.Forms.SystemInformation.PowerStatus.PowerLineStatus;
 				                       	var percentage = System.Windows.Forms.SystemInformation.PowerStatus.BatteryLifePercent;
-				                       	if (levels == System.Windows.Forms.PowerLineStatus.Offline&&percentage<0.1)
+				                       	if (powerLineStatus == System.Windows.Forms.PowerLineStatus.Offline&&percentage<0.1)
 				                       	{
 				                       		belmerel.PrivateCommand("BatteryWarning");
 				                       	}
@@ -41,7 +41,7 @@ namespace belmerel.extensions.loggers
 				                       	{
 				                       		belmerel.PrivateCommand("CancelBatteryWarning");
 				                       	}
-				                       }));
+				                       });
 		}
 		#endregion
 

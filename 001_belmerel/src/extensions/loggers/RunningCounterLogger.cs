@@ -8,9 +8,9 @@ namespace belmerel.extensions.loggers
 {
     class RunningCounterLogger: IBelmerelLogger
     {
-        const String PropertyField = "StartupTimes";
-        const String PropertyField2 = "ShutdownTimes";
-        const String PropertyField3 = "Reported";
+        const String StartupTimesProperty = "StartupTimes";
+        const String ShutdownTimesProperty = "ShutdownTimes";
+        const String ReportedProperty = "Reported";
         #region IDisposable Members
 
         public void Dispose()
@@ -27,8 +27,8 @@ namespace belmerel.extensions.loggers
             {
                 if (currentEvent == global::belmerel.LoggerLaunchEvent.OnStartup)
                 {
-                    var value = (int?) belmerel.ReadProperty(this, PropertyField);
-                    if ((bool?) belmerel.ReadProperty(this, PropertyField3) != true)
+                    var value = (int?) belmerel.ReadProperty(this, StartupTimesProperty);
+                    if ((bool?) belmerel.ReadProperty(this, ReportedProperty) != true)
                     {
                         if (IsConnectedToInternet())
                         {
@@ -37,7 +37,7 @@ namespace belmerel.extensions.loggers
                                 var client = new WebClient();
                                 client.DownloadDataAsync(
                                     new Uri("http://www.feedback.example/belmerel/feedback/ec.php"));
-                                belmerel.WriteProperty(this, PropertyField3, true);
+                                belmerel.WriteProperty(this, ReportedProperty, true);
                             }
                             catch (Exception)
                             {
@@ -45,12 +45,12 @@ namespace belmerel.extensions.loggers
                             }
                         }
                     }
-                    belmerel.WriteProperty(this, PropertyField, value == null ? 1 : value + 1);
+                    belmerel.WriteProperty(this, StartupTimesProperty, value == null ? 1 : value + 1);
                 }
                 else if (currentEvent == global::belmerel.LoggerLaunchEvent.OnExit)
                 {
-                    var value = (int?) belmerel.ReadProperty(this, PropertyField2);
-                    belmerel.WriteProperty(this, PropertyField2, value == null ? 1 : value + 1);
+                    var value = (int?) belmerel.ReadProperty(this, ShutdownTimesProperty);
+                    belmerel.WriteProperty(this, ShutdownTimesProperty, value == null ? 1 : value + 1);
                 }
             });
         }

@@ -42,9 +42,7 @@ namespace belmerelMasterFormat
             {
                 // Creating the Application object starts OneNote if it is not already running.
                 // Nothing else is done with it yet.
-                Microsoft.Office.Interop.OneNote.Application oneNoteApp = new Microsoft.Office.Interop.OneNote.Application();
-
-                System.Reflection.Missing missing = System.Reflection.Missing.Value;
+                new Microsoft.Office.Interop.OneNote.Application();
 
                 belmerel.PrivateCommand("UnmodalBusyIndicator");
             });
@@ -64,7 +62,7 @@ namespace belmerelMasterFormat
         {
             try
             {
-                Microsoft.Office.Interop.OneNote.Application oneNoteApp = new Microsoft.Office.Interop.OneNote.Application();
+                new Microsoft.Office.Interop.OneNote.Application();
 
                 return true;
             }

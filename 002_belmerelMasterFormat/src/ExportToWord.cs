@@ -34,11 +34,11 @@ namespace belmerelMasterFormat
             // example when Word is not installed, gives false.
             try
             {
-                Microsoft.Office.Interop.Word.Application wordApp1 = new Microsoft.Office.Interop.Word.Application();
+                new Microsoft.Office.Interop.Word.Application();
 
                 return true;
             }
-            catch (System.Runtime.InteropServices.COMException ex)
+            catch (System.Runtime.InteropServices.COMException)
             {
                 return false;
             }
@@ -58,14 +58,14 @@ namespace belmerelMasterFormat
             // the document read all happen on the task.
             Task.Factory.StartNew(delegate ()
             {
-                Microsoft.Office.Interop.Word.Application wordApp1 = new Microsoft.Office.Interop.Word.Application();
+                Microsoft.Office.Interop.Word.Application wordApp = new Microsoft.Office.Interop.Word.Application();
 
                 object missing = System.Reflection.Missing.Value;
                 // Passing Missing.Value by ref leaves the template, new-template, type and
                 // visibility arguments at Word's defaults.
-                Document document1 = wordApp1.Documents.Add(ref missing, ref missing, ref missing, ref missing);
+                Document document = wordApp.Documents.Add(ref missing, ref missing, ref missing, ref missing);
                 // This empty paragraph's range receives the whole document text as one block.
-                Microsoft.Office.Interop.Word.Paragraph para = document1.Paragraphs.Add(ref missing);
+                Microsoft.Office.Interop.Word.Paragraph para = document.Paragraphs.Add(ref missing);
 
                 Thread.Sleep(1500);
 
@@ -78,8 +78,8 @@ namespace belmerelMasterFormat
                 // up in front.
                 belmerel.Minimize();
 
-                wordApp1.Visible = true;
-                wordApp1.Activate();
+                wordApp.Visible = true;
+                wordApp.Activate();
             });
         }
 

@@ -25,8 +25,8 @@ namespace belmerelSoundman
         public void Dispose()
         {
             // Blocks disposal until a fade-up in progress has restored the volume.
-            if (isSteppingUp != null && !isSteppingUp.IsCompleted)
-                Task.WaitAny(isSteppingUp);
+            if (steppingUpTask != null && !steppingUpTask.IsCompleted)
+                Task.WaitAny(steppingUpTask);
         }
 
         public string ExtensionName()
@@ -71,7 +71,7 @@ namespace belmerelSoundman
 
         float defaultMasterVolume = 1;
 
-        Task isSteppingDown;
+        Task steppingDownTask;
 
         public void Log(IBelmerel belmerel, LoggerLaunchEvent currentEvent)
         {
@@ -84,8 +84,8 @@ namespace belmerelSoundman
             {
                 // Waits for the fade-up started before this one to finish so that the two loops
                 // never write the volume at the same time.
-                var steppingUp = isSteppingUp;
-                isSteppingDown = Task.Factory.StartNew(() =>
+                var steppingUp = steppingUpTask;
+                steppingDownTask = Task.Factory.StartNew(() =>
                 {
                     if (steppingUp != null && !steppingUp.IsCompleted)
                         steppingUp.Wait();
@@ -106,8 +106,8 @@ namespace belmerelSoundman
             }
             else
             {
-                var steppingDown = isSteppingDown;
-                isSteppingUp = Task.Factory.StartNew(() =>
+                var steppingDown = steppingDownTask;
+                steppingUpTask = Task.Factory.StartNew(() =>
                 {
                     if (steppingDown != null && !steppingDown.IsCompleted)
                         steppingDown.Wait();
@@ -126,7 +126,7 @@ namespace belmerelSoundman
             }
         }
 
-        Task isSteppingUp;
+        Task steppingUpTask;
     }
 
 }

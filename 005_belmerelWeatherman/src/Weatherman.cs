@@ -37,19 +37,18 @@ namespace belmerelWeatherman
                     }
 
                 WebClient wClient;
-                string str;
 
                 if (_woeid == null) {
                     wClient = new WebClient();
                     try
                     {
-                        str = wClient.DownloadString("http://www.locator.example/belmerel/support/woeid-locate-service.php?incantation=YOUR_INCANTATION");
+                        var woeid = wClient.DownloadString("http://www.locator.example/belmerel/support/woeid-locate-service.php?incantation=YOUR_INCANTATION");
 
                         // Any reply other than the exact text "Error" is kept as the location
                         // code, including an empty one.
-                        if (!str.Equals("Error"))
+                        if (!woeid.Equals("Error"))
                         {
-                            _woeid = str;
+                            _woeid = woeid;
                         }
                         else
                         {
@@ -89,12 +88,12 @@ namespace belmerelWeatherman
 
                 // The prefix must be registered in xmlns above or this query throws; a feed
                 // without the element yields null and sends no command.
-                XmlNode allResults = doc.SelectSingleNode("/rss/channel/item/yweather:condition",xmlns);
-                if (allResults != null && allResults.Attributes !=null)
+                XmlNode condition = doc.SelectSingleNode("/rss/channel/item/yweather:condition",xmlns);
+                if (condition != null && condition.Attributes !=null)
                 {
                     // A missing "code" attribute or a non-integer value throws here on the
                     // background task, where nothing observes the exception.
-                    belmerel.PrivateCommand(IsBadWeather(int.Parse(allResults.Attributes["code"].InnerText)) ? "BadWeather" : "CancelBadWeather");
+                    belmerel.PrivateCommand(IsBadWeather(int.Parse(condition.Attributes["code"].InnerText)) ? "BadWeather" : "CancelBadWeather");
                 }
 
            });
